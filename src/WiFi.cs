@@ -1,0 +1,114 @@
+using System;
+using OpenNETCF.Net;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+
+
+namespace BkgndImage
+{
+    public class WiFi
+    {
+        private ConnectionManager connMgr;
+        private Adapter m_wifiAdapter;
+        private string Rede;
+
+        private DestinationInfoCollection destColl;
+        private IPAddress localIPAddress;
+        private IPHostEntry localHost;
+
+
+        public int conta=0;
+
+        public WiFi()
+        {
+            localHost = Dns.GetHostByName(Dns.GetHostName());
+        }
+
+
+
+        /// <summary>
+        /// Treats the first host address as the connection state. A loopback address means no
+        /// network yet.
+        /// </summary>
+        public bool Conectado() {
+            localHost = Dns.GetHostByName(Dns.GetHostName());
+            return !IPAddress.IsLoopback(localHost.AddressList[0]); 
+        }
+
+        public void ConectaWiFi(){
+            bool conectado = false;
+     
+            try 
+            {
+                // Polls up to about 16 times, 200 ms apart, so it gives up after roughly 3
+                // seconds.
+                for (int i=0; !Conectado() && i <= 15; Thread.Sleep(200) ) { i++; }
+                if (Conectado()) 
+                    IEventos.ExecutaWifi(3);
+                else
+                    IEventos.ExecutaWifi(0);
+
+            
+            }
+            catch (System.Exception e) 
+            {
+                IEventos.Process("Ative a rede Wifi do PDA e reinicie o sistema DrarovikData Plus.");
+            }
+
+        }
+
+
+        public void ConectaWiFiOn()
+        {
+            
+            try
+            {
+                for (int i = 0; !Conectado() && i <= 15; Thread.Sleep(200)) { i++; }
+                if (Conectado())
+                    IEventos.ExecutaWifi(3);
+                else
+                    IEventos.ExecutaWifi(0);
+            }
+            catch (System.Exception e)
+            {
+                // Retries after an exception by calling itself. conta is never reset, so after 30
+                // failures in total over the object's life it only reports the error.
+                conta += 1;
+                if (conta > 30) IEventos.Process("Ative a rede Wifi do PDA e reinicie o sistema DrarovikData Plus.");
+                else ConectaWiFiOn();
+
+               
+            }
+
+        }
+
+
+        /// <summary>
+        /// Calls itself until connected, with no upper bound. conta only decides when the search
+        /// message is shown.
+        /// </summary>
+        public void ConectaWiFiMinuto()
+        {
+            bool conectado=false;
+
+            try
+            {
+                if (Conectado()) conectado = true;
+
+                if(!conectado)
+                {
+                    conta += 1;
+                    if (!Conectado()) ConectaWiFiMinuto();
+                    else conectado = true;
+                    Thread.Sleep(100);
+                }
+            }
+            catch (System.Exception e)
+            {
+                ConectaWiFiMinuto();
+                if(conta>10) IEventos.Process("Buscando Conexão...");
+            }   
+        }
+    }
+}
