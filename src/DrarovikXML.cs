@@ -162,12 +162,12 @@ namespace BkgndImage
         }
 
         /// <summary>
-        /// CodeBase gives the folder of the running assembly, so screen.xml must sit next to the
+        /// The assembly's location gives the folder of the running assembly, so screen.xml must sit next to the
         /// executable.
         /// </summary>
         public DrarovikXML()
         {
-            startUpLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            startUpLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             AtualizaArquivo();
         }
 

@@ -14,7 +14,7 @@ namespace BkgndImage {
 		public RGdiGraphics mRenderer;
 
 		Bitmap backgroundImage; 
-		public string cacheFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+		public string cacheFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 		public string imagefolder;
 		public Menu MENU ;
 		public Modulos[] modulos;

@@ -44,6 +44,9 @@ namespace BkgndImage
         // Methods
         public ImageButton(int Acao, int Continuo)
         {
+            // The form takes every key while its buttons can't take the focus.
+            SetStyle(ControlStyles.Selectable, false);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             BackColor = Color.Transparent;
 
             // Only FuncoesClick is attached here. The other handlers run only if a caller

@@ -41,7 +41,7 @@ namespace BkgndImage
 
         public Sound(string FileName)
         {
-            string startUpLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string startUpLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             string path = System.IO.Path.Combine(startUpLocation, FileName);
 
             // When the file is missing, this falls back to a relative name, which depends on the

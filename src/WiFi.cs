@@ -1,6 +1,8 @@
 using System;
 using OpenNETCF.Net;
 using System.Net;
+using System.Net.NetworkInformation;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -28,12 +30,10 @@ namespace BkgndImage
 
 
         /// <summary>
-        /// Treats the first host address as the connection state. A loopback address means no
-        /// network yet.
+        /// Connected while any of the host's addresses is not a loopback address.
         /// </summary>
         public bool Conectado() {
-            localHost = Dns.GetHostByName(Dns.GetHostName());
-            return !IPAddress.IsLoopback(localHost.AddressList[0]); 
+            return NetworkInterface.GetAllNetworkInterfaces().Any(n => n.GetIPProperties().UnicastAddresses.Any(a => !IPAddress.IsLoopback(a.Address)));
         }
 
         public void ConectaWiFi(){

@@ -1,0 +1,8 @@
+// Stand-in for Microsoft.WindowsCE.Forms.MessageWindow, a Compact Framework class that is not
+// there on the desktop. myMessageWindow (FORM1.CS) only derives from it.
+namespace Microsoft.WindowsCE.Forms
+{
+    public class MessageWindow
+    {
+    }
+}
