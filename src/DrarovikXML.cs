@@ -162,7 +162,7 @@ namespace BkgndImage
         }
 
         /// <summary>
-        /// The assembly's location gives the folder of the running assembly, so screen.xml must sit next to the
+        /// Location gives the folder of the running assembly, so screen.xml must sit next to the
         /// executable.
         /// </summary>
         public DrarovikXML()
