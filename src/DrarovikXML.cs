@@ -61,8 +61,7 @@ namespace BkgndImage
     }
 
     /// <summary>
-    /// Status button. Its Funcoes array is indexed by child node position, not by ACOES count, so
-    /// entries for non-ACOES children stay at default values.
+    /// Status button. Its Funcoes array holds its ACOES children in order.
     /// </summary>
     public struct BotaoFB
     {
@@ -98,7 +97,7 @@ namespace BkgndImage
 
     /// <summary>
     /// Plain button. MFuncao, MSubFuncao and MModulo hold the button's own action; Funcoes holds
-    /// any extra ACOES children, indexed the same way as in BotaoFB.
+    /// any extra ACOES children, in order, as in BotaoFB.
     /// </summary>
     public struct Botao
     {
@@ -202,11 +201,9 @@ namespace BkgndImage
                 for (int i = 0; i < XMenu.Count; i++)
                 {
                     this.MENU.Menus[i].Nome = XMenu[i].Attributes.GetNamedItem("menu_nome").Value;
-                    // Sized by all child nodes, including comments and whitespace, and each child
-                    // is read as a screen. Any non-element child has no attributes and throws
-                    // here.
-                    this.MENU.Menus[i].Telas = new Tela[XMenu[i].ChildNodes.Count];
-                    this.XTelas = this.XMenu[i].ChildNodes;
+                    // Every child element is read as a screen; comments are skipped.
+                    this.XTelas = this.XMenu[i].SelectNodes("*");
+                    this.MENU.Menus[i].Telas = new Tela[XTelas.Count];
                     for (int j = 0; j < this.XTelas.Count; j++)
                     {
                         this.MENU.Menus[i].Telas[j].Nome = this.XTelas[j].Attributes.GetNamedItem("j_nome").Value;
@@ -262,10 +259,7 @@ namespace BkgndImage
                                 if (XBotoes[k].Attributes.GetNamedItem("b_imagem") != null)
                                     this.MENU.Menus[i].Telas[j].Botoes[cBotoes].Imagem = XBotoes[k].Attributes.GetNamedItem("b_imagem").Value;
 
-                                this.XFuncoes = XBotoes[k].ChildNodes;
-                                // Sized by every child node. Position l is used directly, so with
-                                // children COMMENT, ACOES the action lands in Funcoes[1] and
-                                // Funcoes[0] stays default.
+                                this.XFuncoes = XBotoes[k].SelectNodes("ACOES");
                                 this.MENU.Menus[i].Telas[j].Botoes[cBotoes].Funcoes = new Funcao[XFuncoes.Count];
                                 for (int l = 0; l < XFuncoes.Count; l++)
                                     if (XFuncoes[l].Name == "ACOES")
@@ -313,7 +307,7 @@ namespace BkgndImage
                                 if (XBotoes[k].Attributes.GetNamedItem("bfb_imagemoff") != null)
                                     this.MENU.Menus[i].Telas[j].BotoesFB[cBotoesFB].ImagemOff = XBotoes[k].Attributes.GetNamedItem("bfb_imagemoff").Value;
 
-                                this.XFuncoes = XBotoes[k].ChildNodes;
+                                this.XFuncoes = XBotoes[k].SelectNodes("ACOES");
                                 this.MENU.Menus[i].Telas[j].BotoesFB[cBotoesFB].Funcoes = new Funcao[XFuncoes.Count];
                                 for (int l = 0; l < XFuncoes.Count; l++)
                                     if (XFuncoes[l].Name == "ACOES")

@@ -56,17 +56,16 @@ namespace DrarovikData.Tests
         [Fact]
         public void DrarovikXMLLeTelasComponentesEModulos()
         {
-            Escreve("SALA COZINHA", Tela("j_nome=Inicio",
+            Escreve("SALA COZINHA", "<!-- telas -->", Tela("j_nome=Inicio",
                 Botao("b_caption=B1 b_funcao=4 b_modulo=SALA", "<!-- nota -->", Acao(2, 3, 1, "SALA")),
                 BotaoFB("bfb_canal=5"), Camera("http://127.0.0.1:1/c", 700), Web("http://127.0.0.1:1/w")));
             DrarovikXML xml = new DrarovikXML();
-            Tela tela = xml.GetMenu().Menus[0].Telas[0];
+            Tela tela = Assert.Single(xml.GetMenu().Menus[0].Telas);
             Assert.Equal("Inicio", tela.Nome);
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { tela.Botoes.Length, tela.BotoesFB.Length, tela.Cameras.Length, tela.Webs.Length });
             Assert.Equal(4, tela.Botoes[0].MFuncao);
-            Assert.Equal(2, tela.Botoes[0].Funcoes.Length);
-            Assert.Equal(0, tela.Botoes[0].Funcoes[0].Acao);
-            Assert.Equal(new object[] { 2, 3, 1, "SALA" }, new object[] { tela.Botoes[0].Funcoes[1].Acao, tela.Botoes[0].Funcoes[1].MFuncao, tela.Botoes[0].Funcoes[1].MSubFuncao, tela.Botoes[0].Funcoes[1].MModulo });
+            Funcao acao = Assert.Single(tela.Botoes[0].Funcoes);
+            Assert.Equal(new object[] { 2, 3, 1, "SALA" }, new object[] { acao.Acao, acao.MFuncao, acao.MSubFuncao, acao.MModulo });
             Assert.Equal(5, tela.BotoesFB[0].Canal);
             Assert.Equal(700, tela.Cameras[0].Intervalo);
             Assert.Equal("http://127.0.0.1:1/w", tela.Webs[0].Endereco);
