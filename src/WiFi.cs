@@ -72,21 +72,22 @@ namespace BkgndImage
             }
             catch (System.Exception e)
             {
-                // Retries after an exception by calling itself. conta is never reset, so after 30
-                // failures in total over the object's life it only reports the error.
+                // Retries after an exception by calling itself. After 30 failures in a row it
+                // only reports the error; conta starts again when the call ends.
                 conta += 1;
                 if (conta > 30) IEventos.Process("Ative a rede Wifi do PDA e reinicie o sistema DrarovikData Plus.");
                 else ConectaWiFiOn();
 
                
             }
+            conta = 0;
 
         }
 
 
         /// <summary>
-        /// Calls itself until connected, with no upper bound. conta only decides when the search
-        /// message is shown.
+        /// Calls itself every 100 ms until connected, for about a minute: conta counts the tries
+        /// and also decides when the search message is shown.
         /// </summary>
         public void ConectaWiFiMinuto()
         {
@@ -99,14 +100,16 @@ namespace BkgndImage
                 if(!conectado)
                 {
                     conta += 1;
-                    if (!Conectado()) ConectaWiFiMinuto();
-                    else conectado = true;
                     Thread.Sleep(100);
+                    if (Conectado()) conectado = true;
+                    else if (conta < 600) ConectaWiFiMinuto();
                 }
             }
             catch (System.Exception e)
             {
-                ConectaWiFiMinuto();
+                conta += 1;
+                Thread.Sleep(100);
+                if (conta < 600) ConectaWiFiMinuto();
                 if(conta>10) IEventos.Process("Buscando Conexão...");
             }   
         }

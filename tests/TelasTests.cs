@@ -202,5 +202,24 @@ namespace DrarovikData.Tests
             }
             finally { Fecha(form); }
         }
+
+        [Fact]
+        public void LigacaoDaRedeTentaDeNovoEmCadaChamadaDepoisDeFalhas()
+        {
+            WiFi wifi = new WiFi();
+            int falhas = 31, chamadas = 0, avisos = 0;
+            IEventos.WifiHandler falha = c => { chamadas++; if (falhas-- > 0) throw new InvalidOperationException(); };
+            IEventos.LogHandler aviso = m => avisos++;
+            IEventos.WifiExec += falha;
+            IEventos.Log += aviso;
+            try
+            {
+                wifi.ConectaWiFiOn();
+                falhas = 1; chamadas = 0;
+                wifi.ConectaWiFiOn();
+                Assert.Equal(new[] { 1, 2 }, new[] { avisos, chamadas });
+            }
+            finally { IEventos.WifiExec -= falha; IEventos.Log -= aviso; }
+        }
     }
 }
