@@ -72,7 +72,7 @@ namespace BkgndImage
 
             // Filling with a transparent brush leaves the surface unchanged. What is visible comes
             // from the image or the color fill below.
-            pea.Graphics.FillRectangle(new SolidBrush(Color.Transparent), 0, 0, Width, Height);
+            using (SolidBrush pincel = new SolidBrush(Color.Transparent)) pea.Graphics.FillRectangle(pincel, 0, 0, Width, Height);
             // The up image is used only when Transparente is set. Otherwise the background color
             // and a 1 pixel black border are drawn, and the image is ignored.
             if ((imageButtonUp != null) && (Transparente))
@@ -81,10 +81,11 @@ namespace BkgndImage
             }
             else
             {
-                pea.Graphics.FillRectangle(new SolidBrush(BckColor), 0, 0, Width, Height);
-                pea.Graphics.DrawRectangle(new Pen(Color.Black), 0, 0, Width - 1, Height - 1);
+                using (SolidBrush pincel = new SolidBrush(BckColor)) pea.Graphics.FillRectangle(pincel, 0, 0, Width, Height);
+                using (Pen caneta = new Pen(Color.Black)) pea.Graphics.DrawRectangle(caneta, 0, 0, Width - 1, Height - 1);
             }
-            SizeF stringSize = (SizeF)pea.Graphics.MeasureString(Text, Fonte);
+            Font fonte = Fonte;
+            SizeF stringSize = (SizeF)pea.Graphics.MeasureString(Text, fonte);
             //
             // Use these offsets to aign the strings center
             pString.X = (int)((base.ClientSize.Width - stringSize.Width) / 2);
@@ -149,14 +150,17 @@ namespace BkgndImage
                 Rectangle destRect = new Rectangle(pImage.X, pImage.Y + Slide(this.Pressed), width, height);
                 // Draw the image (with attributes) in the bitmap
                 pea.Graphics.DrawImage(imageButtonDown, destRect, x, y, width, height, GraphicsUnit.Pixel, imgAttr);
+                imgAttr.Dispose();
             }
             //
             // Render String
-            pea.Graphics.DrawString(Text, Fonte, new SolidBrush(FFontColor), pString.X, pString.Y + Slide(this.Pressed));
+            using (SolidBrush pincel = new SolidBrush(FFontColor)) pea.Graphics.DrawString(Text, fonte, pincel, pString.X, pString.Y + Slide(this.Pressed));
+            fonte.Dispose();
         }
 
         protected override void OnMouseDown(MouseEventArgs me)
         {
+            base.OnMouseDown(me);
             // A toggle flips state on press and ignores release. A push button is pressed only
             // between down and up.
             if (mode == ButtonType.ToggleButton)
@@ -173,6 +177,7 @@ namespace BkgndImage
 
         protected override void OnMouseUp(MouseEventArgs me)
         {
+            base.OnMouseUp(me);
             if (mode == ButtonType.Button)
             {
                 Pressed = false;
@@ -213,8 +218,8 @@ namespace BkgndImage
         {
             get
             {
-                // A new Font is built on each read. The paint handler reads this property twice,
-                // so each paint creates two.
+                // A new Font is built on each read. The paint handler reads this property once
+                // and disposes the font when done.
                 return new Font(FFontType, FFontSize, FontStyle.Regular);
             }
         }

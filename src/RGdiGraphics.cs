@@ -107,6 +107,7 @@ namespace BkgndImage
                     x, y, width, height, // source rectange
                     GraphicsUnit.Pixel,
                     image_attributes);
+                image_attributes.Dispose();
             }
             else
             {
@@ -159,6 +160,7 @@ namespace BkgndImage
                     x, y, width, height, // source rectange
                     GraphicsUnit.Pixel,
                     image_attributes);
+                image_attributes.Dispose();
             }
             else
             {
