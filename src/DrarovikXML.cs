@@ -262,7 +262,6 @@ namespace BkgndImage
                                 this.XFuncoes = XBotoes[k].SelectNodes("ACOES");
                                 this.MENU.Menus[i].Telas[j].Botoes[cBotoes].Funcoes = new Funcao[XFuncoes.Count];
                                 for (int l = 0; l < XFuncoes.Count; l++)
-                                    if (XFuncoes[l].Name == "ACOES")
                                     {
                                         this.MENU.Menus[i].Telas[j].Botoes[cBotoes].Funcoes[l].Acao = Int32.Parse(XFuncoes[l].Attributes.GetNamedItem("a_acao").Value);
                                         this.MENU.Menus[i].Telas[j].Botoes[cBotoes].Funcoes[l].MFuncao = Int32.Parse(XFuncoes[l].Attributes.GetNamedItem("a_funcao").Value);
@@ -310,7 +309,6 @@ namespace BkgndImage
                                 this.XFuncoes = XBotoes[k].SelectNodes("ACOES");
                                 this.MENU.Menus[i].Telas[j].BotoesFB[cBotoesFB].Funcoes = new Funcao[XFuncoes.Count];
                                 for (int l = 0; l < XFuncoes.Count; l++)
-                                    if (XFuncoes[l].Name == "ACOES")
                                     {
                                         this.MENU.Menus[i].Telas[j].BotoesFB[cBotoesFB].Funcoes[l].Acao = Int32.Parse(XFuncoes[l].Attributes.GetNamedItem("a_acao").Value);
                                         this.MENU.Menus[i].Telas[j].BotoesFB[cBotoesFB].Funcoes[l].MFuncao = Int32.Parse(XFuncoes[l].Attributes.GetNamedItem("a_funcao").Value);
