@@ -50,7 +50,9 @@ namespace BkgndImage
 				return;
 			try
 			{
-				imagem = new Bitmap(new MemoryStream(e.Result));
+				Image nova = new Bitmap(new MemoryStream(e.Result));
+				if (imagem != null) imagem.Dispose();
+				imagem = nova;
 				Invalidate();
 			}
 			catch (ArgumentException) { }
@@ -70,6 +72,7 @@ namespace BkgndImage
 				timer1.Dispose();
 				cliente.CancelAsync();
 				cliente.Dispose();
+				if (imagem != null) imagem.Dispose();
 			}
 			base.Dispose(disposing);
 		}

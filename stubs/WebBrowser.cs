@@ -40,7 +40,7 @@ namespace OpenNETCF.Windows.Forms
         protected override void OnPaint(PaintEventArgs pea)
         {
             base.OnPaint(pea);
-            pea.Graphics.DrawString(Text, Font, new SolidBrush(ForeColor), ClientRectangle);
+            using (SolidBrush pincel = new SolidBrush(ForeColor)) pea.Graphics.DrawString(Text, Font, pincel, ClientRectangle);
         }
 
         protected override void Dispose(bool disposing)

@@ -84,9 +84,10 @@ namespace Central
                 using (Bitmap bmp = new Bitmap(220, 120))
                 using (Graphics g = Graphics.FromImage(bmp))
                 using (MemoryStream m = new MemoryStream())
+                using (Font fonte = new Font("Arial", 14))
                 {
                     g.Clear(Color.FromArgb(40, 40, 40 + DateTime.Now.Second * 3));
-                    g.DrawString("Camera " + DateTime.Now.ToString("HH:mm:ss"), new Font("Arial", 14), Brushes.White, 10, 45);
+                    g.DrawString("Camera " + DateTime.Now.ToString("HH:mm:ss"), fonte, Brushes.White, 10, 45);
                     bmp.Save(m, ImageFormat.Png);
                     corpo = m.ToArray();
                 }
