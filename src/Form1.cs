@@ -3,11 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Diagnostics;
 using Microsoft.WindowsCE.Forms;
 using OpenNETCF.Win32;
-
-using BkgndImage;
 
 namespace BkgndImage {
   public class Form1 : System.Windows.Forms.Form {
@@ -136,7 +133,7 @@ namespace BkgndImage {
 			// timerwifi
 			// 
 			this.timerwifi.Interval = 450;
-			this.timerwifi.Tick += new System.EventHandler(this.timer1_Tick);
+			this.timerwifi.Tick += new System.EventHandler(this.timerwifi_Tick);
 			// 
 			// timerkey
 			// 
@@ -149,7 +146,7 @@ namespace BkgndImage {
 			this.timeron.Interval = 2500;
 			this.timeron.Tick += new System.EventHandler(this.timeron_Tick);
 			this.timerFeedBack.Interval = 2000;
-			this.timerFeedBack.Tick += new System.EventHandler(this.timer1_Tick_1);
+			this.timerFeedBack.Tick += new System.EventHandler(this.timerFeedBack_Tick);
 
 			// 
 			// Form1
@@ -344,8 +341,7 @@ namespace BkgndImage {
 			}
 
 			for (int i = 0;i <  tela.Webs.GetLength(0) ; i++ ){
-				string webadress = @tela.Webs[i].Endereco;
-				ImageWeb imgWeb = new ImageWeb(@webadress);
+				ImageWeb imgWeb = new ImageWeb(tela.Webs[i].Endereco);
 				imgWeb.Left = tela.Webs[i].X;
 				imgWeb.Top = tela.Webs[i].Y;
 				imgWeb.Width = tela.Webs[i].Width;
@@ -453,9 +449,9 @@ namespace BkgndImage {
 			}
 		}
 
-		private void timer1_Tick(object sender, System.EventArgs e) {
-			TimeSpan ddi =  System.DateTime.Now.Subtract(lastTime);
-			if (ddi.TotalSeconds > 3) {
+		private void timerwifi_Tick(object sender, System.EventArgs e) {
+			TimeSpan decorrido =  System.DateTime.Now.Subtract(lastTime);
+			if (decorrido.TotalSeconds > 3) {
 				try {
 					timerwifi.Enabled = false;
 					timeron.Enabled = false;
@@ -564,7 +560,7 @@ namespace BkgndImage {
 
 		}
 
-		private void timer1_Tick_1(object sender, System.EventArgs e)
+		private void timerFeedBack_Tick(object sender, System.EventArgs e)
 		{
 			NSocket.FeedBack();			
 		}
@@ -614,9 +610,9 @@ namespace BkgndImage {
 		{
 			OnFBExec(Modulo,Canal);
 		}
-		public static void Process ( string msgg )
+		public static void Process ( string message )
 		{
-			OnLog(msgg);
+			OnLog(message);
 		}
 		public static void ExecutaCena(int Cena)
 		{
