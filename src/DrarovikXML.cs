@@ -215,7 +215,7 @@ namespace BkgndImage
                         this.XBotoes = this.XTelas[j].ChildNodes;
                         int cBotoes = 0;
                         int cBotoesFB = 0;
-                        int cMenu = 0;
+                        int cCameras = 0;
                         int cWeb = 0;
 
                         //CARREGANDO BOTÕES E COMPONENTES DA TELA
@@ -223,19 +223,19 @@ namespace BkgndImage
                         //Conta a quantidade de botões e botões FB para poder redimensionar o Array no XML.
                         for (int k = 0; k < XBotoes.Count; k++)
                             if (XBotoes[k].Name == "BOTAO") cBotoes++;
-                            else if (XBotoes[k].Name == "CAMERA") cMenu++;
+                            else if (XBotoes[k].Name == "CAMERA") cCameras++;
                             else if (XBotoes[k].Name == "BOTAOFB") cBotoesFB++;
                             else if (XBotoes[k].Name == "WEB") cWeb++;
 
                         // The first pass counted each kind so these arrays fit exactly. The
                         // counters are then reset and reused as write indexes in the second pass.
                         this.MENU.Menus[i].Telas[j].Botoes = new Botao[cBotoes];
-                        this.MENU.Menus[i].Telas[j].Cameras = new Camera[cMenu];
+                        this.MENU.Menus[i].Telas[j].Cameras = new Camera[cCameras];
                         this.MENU.Menus[i].Telas[j].BotoesFB = new BotaoFB[cBotoesFB];
                         this.MENU.Menus[i].Telas[j].Webs = new Web[cWeb];
 
 
-                        cBotoes = 0; cMenu = 0; cBotoesFB = 0; cWeb = 0;
+                        cBotoes = 0; cCameras = 0; cBotoesFB = 0; cWeb = 0;
 
                         for (int k = 0; k < XBotoes.Count; k++)
                             if (XBotoes[k].Name == "BOTAO")
@@ -274,13 +274,13 @@ namespace BkgndImage
                             }
                             else if (XBotoes[k].Name == "CAMERA")
                             {
-                                this.MENU.Menus[i].Telas[j].Cameras[cMenu].URL = XBotoes[k].Attributes.GetNamedItem("c_imagem").Value;
-                                this.MENU.Menus[i].Telas[j].Cameras[cMenu].X = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_left").Value);
-                                this.MENU.Menus[i].Telas[j].Cameras[cMenu].Y = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_top").Value);
-                                this.MENU.Menus[i].Telas[j].Cameras[cMenu].Height = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_height").Value);
-                                this.MENU.Menus[i].Telas[j].Cameras[cMenu].Width = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_width").Value);
-                                this.MENU.Menus[i].Telas[j].Cameras[cMenu].Intervalo = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_intervalo").Value);
-                                cMenu++;
+                                this.MENU.Menus[i].Telas[j].Cameras[cCameras].URL = XBotoes[k].Attributes.GetNamedItem("c_imagem").Value;
+                                this.MENU.Menus[i].Telas[j].Cameras[cCameras].X = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_left").Value);
+                                this.MENU.Menus[i].Telas[j].Cameras[cCameras].Y = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_top").Value);
+                                this.MENU.Menus[i].Telas[j].Cameras[cCameras].Height = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_height").Value);
+                                this.MENU.Menus[i].Telas[j].Cameras[cCameras].Width = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_width").Value);
+                                this.MENU.Menus[i].Telas[j].Cameras[cCameras].Intervalo = Int32.Parse(XBotoes[k].Attributes.GetNamedItem("c_intervalo").Value);
+                                cCameras++;
                             }
                             else if (XBotoes[k].Name == "BOTAOFB")
                             {
