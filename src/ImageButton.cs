@@ -85,7 +85,7 @@ namespace BkgndImage
                 using (Pen caneta = new Pen(Color.Black)) pea.Graphics.DrawRectangle(caneta, 0, 0, Width - 1, Height - 1);
             }
             Font fonte = Fonte;
-            SizeF stringSize = (SizeF)pea.Graphics.MeasureString(Text, fonte);
+            SizeF stringSize = pea.Graphics.MeasureString(Text, fonte);
             //
             // Use these offsets to aign the strings center
             pString.X = (int)((base.ClientSize.Width - stringSize.Width) / 2);
@@ -96,8 +96,8 @@ namespace BkgndImage
             // and layouts 2 and 3 still add the 5 pixel gap.
             if (imageButtonDown != null)
             {
-                imageSize.Width = (float)imageButtonDown.Width;
-                imageSize.Height = (float)imageButtonDown.Height;
+                imageSize.Width = imageButtonDown.Width;
+                imageSize.Height = imageButtonDown.Height;
                 pImage.X = (int)((Width - imageSize.Width) / 2);
                 pImage.Y = (int)((Height - imageSize.Height) / 2);
             }
@@ -300,9 +300,9 @@ namespace BkgndImage
         }
         //
         // Slides the image pressed to the bottom
-        private int Slide(bool trans)
+        private int Slide(bool isPressed)
         {
-            if (trans) return 4;
+            if (isPressed) return 4;
             else return 0;
         }
         //
