@@ -195,7 +195,7 @@ namespace BkgndImage {
 				Application.Exit();
 				this.Close();
 			}
-			catch(Exception e1){
+			catch(Exception){
 				MessageBox.Show(s, "Sistema");
 				Application.Exit();
 				this.Close();
@@ -282,7 +282,7 @@ namespace BkgndImage {
 						break;}
 					}					
 				}
-				catch (Exception e1){}
+				catch (Exception){}
 			}		
 
 		void CriarTela(Tela tela) {
@@ -463,7 +463,7 @@ namespace BkgndImage {
 					lastTime = System.DateTime.Now;
 					MaximizaTela();
 				}
-				catch(Exception e1)
+				catch(Exception)
 				{
 					MessageBox.Show(" ");
 				}		
@@ -511,7 +511,7 @@ namespace BkgndImage {
 				GC.SuppressFinalize(this);
 				GC.ReRegisterForFinalize(this);
 			}
-			catch(Exception e1) {
+			catch(Exception) {
 				Application.Exit();
 			}
 			

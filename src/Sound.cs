@@ -56,14 +56,14 @@ namespace BkgndImage
         }
 
         public void PlayF(){
-            int retorno = PlaySoundW(m_fileName, 0, (int)0);
+            PlaySoundW(m_fileName, 0, (int)PlaySoundFlags.SND_SYNC);
         }
 
         static public void Play(string FileName)
         {
             try
             {
-                int retorno = PlaySoundW(FileName, 0, (int)0);
+                PlaySoundW(FileName, 0, (int)PlaySoundFlags.SND_SYNC);
             }
             catch (System.Exception)
             {

@@ -1,6 +1,3 @@
-using OpenNETCF.Windows.Forms;
-using OpenNETCF.Net;
-
 namespace BkgndImage
 {
     #region "Elementos da Interface"

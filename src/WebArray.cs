@@ -28,11 +28,9 @@ namespace BkgndImage
         public void AddWeb(ImageWeb Botao)
         {
             try{
-                ImageWeb btn = Botao;
+                List.Add(Botao);
 
-                List.Add(btn);
-
-                ContainerControl.Controls.Add(btn);
+                ContainerControl.Controls.Add(Botao);
      
             }
             catch (Exception) { }

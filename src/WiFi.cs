@@ -37,8 +37,6 @@ namespace BkgndImage
         }
 
         public void ConectaWiFi(){
-            bool conectado = false;
-     
             try 
             {
                 // Polls up to about 16 times, 200 ms apart, so it gives up after roughly 3
@@ -51,7 +49,7 @@ namespace BkgndImage
 
             
             }
-            catch (System.Exception e) 
+            catch (System.Exception) 
             {
                 IEventos.Process("Ative a rede Wifi do PDA e reinicie o sistema DrarovikData Plus.");
             }
@@ -70,7 +68,7 @@ namespace BkgndImage
                 else
                     IEventos.ExecutaWifi(0);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 // Retries after an exception by calling itself. After 30 failures in a row it
                 // only reports the error; conta starts again when the call ends.
@@ -105,7 +103,7 @@ namespace BkgndImage
                     else if (conta < 600) ConectaWiFiMinuto();
                 }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 conta += 1;
                 Thread.Sleep(100);
