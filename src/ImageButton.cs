@@ -87,7 +87,7 @@ namespace BkgndImage
             Font fonte = Fonte;
             SizeF stringSize = pea.Graphics.MeasureString(Text, fonte);
             //
-            // Use these offsets to aign the strings center
+            // Use these offsets to align the string's center
             pString.X = (int)((base.ClientSize.Width - stringSize.Width) / 2);
             pString.Y = (int)((base.ClientSize.Height - stringSize.Height) / 2);
             //
@@ -101,7 +101,7 @@ namespace BkgndImage
                 pImage.X = (int)((Width - imageSize.Width) / 2);
                 pImage.Y = (int)((Height - imageSize.Height) / 2);
             }
-            // Use these offsets to aign the strings center
+            // Use these offsets to align the string's center
             switch (Layout)
             {
                 case 0:

@@ -40,7 +40,7 @@ namespace BkgndImage
 		
 		/// <summary>
 		/// Creates a buffer to draw new images and transparent images into. 
-		/// The mmeory used is platform dependent; on the pocket pc this will use the system 
+		/// The memory used is platform dependent; on the pocket pc this will use the system 
 		/// heap and so is limited.
 		/// </summary>
 		public void CreateOffscreenBuffer() 
@@ -58,7 +58,7 @@ namespace BkgndImage
 
         /// <summary>
         /// Creates a buffer to draw new images and transparent images into. 
-        /// The mmeory used is platform dependent; on the pocket pc this will use the system 
+        /// The memory used is platform dependent; on the pocket pc this will use the system 
         /// heap and so is limited.
         /// </summary>
         /// <returns>An image of the buffer created.</returns>
@@ -104,7 +104,7 @@ namespace BkgndImage
                 Rectangle dest_rect = new Rectangle(0, 0, width, height);
                 graphics.DrawImage(
                     bitmap, dest_rect,
-                    x, y, width, height, // source rectange
+                    x, y, width, height, // source rectangle
                     GraphicsUnit.Pixel,
                     image_attributes);
                 image_attributes.Dispose();
@@ -157,7 +157,7 @@ namespace BkgndImage
                 Rectangle dest_rect = new Rectangle(0, 0, width, height);
                 graphics.DrawImage(
                     bitmap, dest_rect,
-                    x, y, width, height, // source rectange
+                    x, y, width, height, // source rectangle
                     GraphicsUnit.Pixel,
                     image_attributes);
                 image_attributes.Dispose();

@@ -21,7 +21,7 @@ namespace BkgndImage
         /// <param name="hModule">Handle to the module that the resource is stored in.
         /// If this is IntPtr.Zero, the executable that is running the application already will be used.</param>
         /// <param name="flags">Flags defining the sound.</param>
-        /// <returns>A value stating whether the sound was played succesfully or not.</returns>
+        /// <returns>A value stating whether the sound was played successfully or not.</returns>
         [DllImport("coredll.dll")]
         public static extern int PlaySound(string szSound, IntPtr hModule, int flags);
 
